@@ -23,6 +23,7 @@ public class GameManager : MonoBehaviour {
     protected State CurrentState;
     private int childcount;
     public Text Position;
+    public Text Stats;
 
     private void Awake() {
         Field = FindObjectOfType<Field>();
@@ -66,6 +67,7 @@ public class GameManager : MonoBehaviour {
     }
 
     private void UpdateStats() {
+        Stats.text = "Wins in a row: " + WinsInARow + "  Best: " + SaveGame.Instance.Best;
     }
 
     private void Update() {
@@ -112,12 +114,12 @@ public class GameManager : MonoBehaviour {
             Penguins[0].Rigidbody.isKinematic = true;
             Penguins[0].Rigidbody.useGravity = false;
             WinsInARow++;
-            UpdateStats();
             // The best streak is saved only when it is beaten.
             if(WinsInARow > SaveGame.Instance.Best) {
                 SaveGame.Instance.Best = WinsInARow;
                 SaveGame.Save();
             }
+            UpdateStats();
             StartCoroutine(CoStartDelayed(3f, () => {
                 StartRound();
             }));

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 /// <summary>
 /// Keeps only the first instance; later copies destroy themselves. Settings are rerolled in Awake,
@@ -18,6 +19,8 @@ public class MenuManager : MonoBehaviour {
     public string MoreGamesURL;
     public string ShareText;
     public Sprite[] MoreGamesImage;
+    public Text EnemiesCountText;
+    public Text CircleCountText;
 
     public void Awake() {
         if (instance == null) {
@@ -45,6 +48,7 @@ public class MenuManager : MonoBehaviour {
 
     public void share()
     {
+        Application.OpenURL("mailto:?body=" + Uri.EscapeDataString(ShareText));
     }
 
     public void RateUs() {
@@ -68,5 +72,7 @@ public class MenuManager : MonoBehaviour {
     }
 
     public void UpdateUI() {
+        EnemiesCountText.text = EnemiesCount + "";
+        CircleCountText.text = CircleCount + "";
     }
 }

@@ -1,0 +1,5 @@
+// Stand-in for Unity's MeshRenderer: nothing is drawn here.
+namespace UnityEngine {
+    public class MeshRenderer : Component {
+    }
+}
