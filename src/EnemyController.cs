@@ -96,8 +96,8 @@ public class EnemyController : MonoBehaviour {
                 Reaction -= Time.deltaTime;
                 if(Reaction < 0) {
                     Vector3 dir = (PenguinsInRange[0].transform.position - transform.position).normalized;
-                    // Vector3.up / 0.5f lifts the ray origin by 2 units, not 0.5.
-                    RaycastHit[] hits = Physics.RaycastAll(transform.position + Vector3.up / 0.5f, dir, 5f);
+                    // The ray starts half a unit up, at the height Follow looks at.
+                    RaycastHit[] hits = Physics.RaycastAll(transform.position + Vector3.up * 0.5f, dir, 5f);
                     bool attack = true;
 
                     // A border in the path cancels the slide, but a human penguin hit at any point

@@ -52,9 +52,9 @@ public class Field : MonoBehaviour {
         for(int i = 0; i < Hexagons.Count; i++) {
             sum += 6 - Hexagons[i].NeighborCount;
         }
-        // The int overload of Random.Range excludes its upper bound, so r is at most sum - 2 and
-        // the last unit of weight is never drawn. If sum is 0 nothing sinks.
-        int r = UnityEngine.Random.Range(0, sum - 1);
+        // The int overload of Random.Range excludes its upper bound, so r is 0 to sum - 1 and
+        // every unit of weight can be drawn. If sum is 0 nothing sinks.
+        int r = UnityEngine.Random.Range(0, sum);
 
         sum = 0;
         for (int i = 0; i < Hexagons.Count; i++) {

@@ -99,11 +99,11 @@ public class GameManager : MonoBehaviour {
         Penguins.RemoveAll(p => p.CurrentState == Penguin.State.DEAD);
         if (penguin.IsHuman) {
             CurrentState = State.END;
+            // The place is taken now: the penguins still standing, plus one.
+            int place = Penguins.Count + 1;
             StartCoroutine(CoStartDelayed(3f, () => {
                 GameOverScreen.SetActive(true);
-                // childcount is the number still standing, which is shown as the human's final
-                // position.
-                Position.text = "Postion: " + childcount;
+                Position.text = "Position: " + place;
                 Adcontrol.instance.ShowInterstitial();
                 }));
             

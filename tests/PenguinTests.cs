@@ -4,7 +4,7 @@ using Xunit;
 
 public class PenguinTests {
     [Fact]
-    public void HumanWalkedOffTheFloesDiesAndTheGameOverScreenShows() {
+    public void HumanWalkedOffTheFloesDiesOnceAndTheGameOverScreenShowsItsPlace() {
         Game.Play("ChangeEnemy -100", "ChangeEnemy 2", "ChangeSize -100", "ChangeSize 3", "StartGame", "wait 1");
         GameManager manager = Game.Find<GameManager>();
         Penguin human = Game.Human;
@@ -14,12 +14,19 @@ public class PenguinTests {
         }
         Engine.Keys.Remove("w");
         Assert.Equal(Penguin.State.DEAD, human.CurrentState);
+        int standing = manager.Penguins.Count;
+
+        // One more falls in before the screen shows: the place stays the one the human died in.
+        Game.Enemies.First(p => p.CurrentState != Penguin.State.DEAD).transform.position = new Vector3(100, 1, 100);
         for (int i = 0; i < 149; i++) {
             Engine.Frame();
         }
         Assert.False(manager.GameOverScreen.activeSelf);
         Engine.Frame();
         Assert.True(manager.GameOverScreen.activeSelf);
+        Assert.Equal("Position: " + (standing + 1), manager.Position.text);
+        Game.Do("wait 1");
+        Assert.Equal("Position: " + (standing + 1), manager.Position.text);
     }
 
     [Fact]

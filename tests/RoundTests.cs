@@ -35,6 +35,29 @@ public class RoundTests {
     }
 
     [Fact]
+    public void DrownRandomCanSinkTheFloeThatHoldsTheLastUnitOfWeight() {
+        Game.Play("ChangeSize -100", "ChangeSize 1", "StartGame");
+        Field field = Game.Find<Field>();
+        // The center and its neighbour 0 lose their common neighbour 1, so each weighs 1.
+        Hexagon center = field.Hexagons[0];
+        Hexagon first = center.Neighbors[0];
+        center.Neighbors[1].SetBorder();
+
+        bool centerSank = false;
+        bool firstSank = false;
+        for (int i = 0; i < 40; i++) {
+            field.Hexagons.Clear();
+            field.Hexagons.Add(first);
+            field.Hexagons.Add(center);
+            field.DrownRandom();
+            Assert.Equal(1, field.Hexagons.Count);
+            centerSank |= field.Hexagons[0] == first;
+            firstSank |= field.Hexagons[0] == center;
+        }
+        Assert.True(centerSank && firstSank);
+    }
+
+    [Fact]
     public void WonRoundRaisesAndSavesTheStreakAndStartsAnother() {
         Game.Play("ChangeEnemy -100", "StartGame", "wait 1");
         GameManager manager = Game.Find<GameManager>();
