@@ -18,7 +18,7 @@ namespace UnityEngine {
                 method?.Invoke(this, null);
             }
             catch (TargetInvocationException e) {
-                Console.WriteLine(e.InnerException);
+                Console.WriteLine(GetType().Name + "." + message + ": " + e.InnerException.GetType().Name + ": " + e.InnerException.Message);
             }
         }
     }
