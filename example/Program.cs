@@ -43,7 +43,7 @@ public static class Program {
         else if (words[0] == "key") {
             Engine.Keys.Add(words[1]);
             Run(words[2]);
-            Engine.Keys.Remove(words[1]);
+            Engine.Release(words[1]);
         }
         else {
             Click(words[0], words.Skip(1).Select(word => (object)int.Parse(word)).ToArray());

@@ -32,6 +32,12 @@ namespace UnityEngine {
             return new GameObject(name) { Prefab = true };
         }
 
+        // A key let go between frames: pressed again on the next line, it goes down anew.
+        public static void Release(string key) {
+            Keys.Remove(key);
+            KeysBefore.Remove(key);
+        }
+
         internal static List<GameObject> Live() {
             return Objects.Where(o => o.InScene && o.ActiveInHierarchy).ToList();
         }

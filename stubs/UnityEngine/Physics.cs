@@ -13,7 +13,7 @@ namespace UnityEngine {
                 .ToArray();
         }
 
-        // Coming down, a body rests on a non-trigger collider that has no body.
+        // Coming down onto its top, a body rests on a non-trigger collider that has no body.
         internal static void Step() {
             Collider[] ground = Object.FindObjectsOfType<Collider>().Where(c => !c.isTrigger && c.GetComponent<Rigidbody>() == null).ToArray();
             foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>()) {
@@ -31,7 +31,7 @@ namespace UnityEngine {
                     float top = middle.y + c.height / 2;
                     float dx = position.x - middle.x;
                     float dz = position.z - middle.z;
-                    if (body.velocity.y <= 0 && position.y + feet <= top && position.y + feet >= top - c.height && dx * dx + dz * dz <= c.radius * c.radius) {
+                    if (body.velocity.y <= 0 && position.y + feet <= top && body.transform.position.y + feet >= top - 1e-4f && dx * dx + dz * dz <= c.radius * c.radius) {
                         position.y = top - feet;
                         body.velocity.y = 0;
                     }
