@@ -11,7 +11,7 @@ using UnityEngine.UI;
 /// "Main" (1), runs the frames and passes on typed lines as button clicks and held keys.
 /// </summary>
 public static class Program {
-    public static GameObject GameOverScreen;
+    private static GameObject GameOverScreen;
 
     public static void Main() {
         Load();
