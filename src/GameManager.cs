@@ -21,7 +21,6 @@ public class GameManager : MonoBehaviour {
     public GameObject GameOverScreen;
     public Text PenguinCount;
     protected State CurrentState;
-    private int childcount;
     public Text Position;
     public Text Stats;
 
@@ -36,9 +35,8 @@ public class GameManager : MonoBehaviour {
         // The tree is cleared before its penguins are destroyed so it never holds destroyed
         // objects.
         Penguins.Clear();
-        Penguin[] tmp = FindObjectsOfType<Penguin>();
-        foreach (Penguin t in tmp) {
-            Destroy(t.gameObject);
+        foreach (Penguin penguin in FindObjectsOfType<Penguin>()) {
+            Destroy(penguin.gameObject);
         }
 
         Field.Clear();
@@ -50,7 +48,7 @@ public class GameManager : MonoBehaviour {
     private void PlacePenguins() {
         // One penguin more than EnemiesCount is spawned; index 0 is the human.
         for(int i = 0; i < MenuManager.instance.EnemiesCount + 1; i++) {
-            Penguin p = Instantiate(EnemyPrefab, transform).GetComponent<Penguin>();
+            Penguin p = Instantiate(EnemyPrefab, transform);
             p.transform.position = Field.RandomHexagon(true).transform.position + Vector3.up;
             p.IsHuman = (i == 0);
             p.gameObject.name = "Penguin " + i;
@@ -62,7 +60,6 @@ public class GameManager : MonoBehaviour {
         GameOverScreen.SetActive(false);
         UpdateStats();
         Adcontrol.instance.RequestInterstitial();
-        childcount = transform.childCount;
         StartRound();
     }
 
@@ -74,10 +71,7 @@ public class GameManager : MonoBehaviour {
 
         // Refreshes the tree for the moved penguins before enemies query it by range.
         Penguins.UpdatePositions();
-        childcount = Penguins.Count;
-
-
-        PenguinCount.text = childcount + "";
+        PenguinCount.text = Penguins.Count + "";
     }
 
     protected IEnumerator Drown() {
