@@ -55,9 +55,8 @@ public class Hexagon : MonoBehaviour {
 
     public bool IsBorder {
         get {
-            bool border = true;
             // A tile counts as border exactly when its collider is a trigger.
-            return Collider.isTrigger == border;
+            return Collider.isTrigger;
         }
     }
 
