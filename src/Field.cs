@@ -36,10 +36,8 @@ public class Field : MonoBehaviour {
         Hexagons.Clear();
         BorderHexagons.Clear();
 
-        Hexagon[] tmp = FindObjectsOfType<Hexagon>();
-
-        foreach (Hexagon t in tmp) {
-            Destroy(t.gameObject);
+        foreach (Hexagon hex in FindObjectsOfType<Hexagon>()) {
+            Destroy(hex.gameObject);
         }
     }
 
@@ -78,93 +76,93 @@ public class Field : MonoBehaviour {
     private void Generate(Hexagon parentHex, bool border) {
         for(int i = 0; i < parentHex.Neighbors.Length; i++) {
             if(parentHex.Neighbors[i] == null) {
-                Hexagon tmp = Instantiate(Prefab, transform);
-                parentHex.Neighbors[i] = tmp;
-                tmp.transform.position = parentHex.transform.position;
+                Hexagon newHex = Instantiate(Prefab, transform);
+                parentHex.Neighbors[i] = newHex;
+                newHex.transform.position = parentHex.transform.position;
                 switch (i) {
                     case 0:
                         // 1.72 is the spacing between centers in a row; the diagonal slots move
                         // half of that along x and 1.5 along z.
-                        tmp.transform.position += new Vector3(1.72f, 0, 0);
-                        tmp.Neighbors[3] = parentHex;
-                        tmp.Neighbors[2] = parentHex.Neighbors[1];
-                        tmp.Neighbors[4] = parentHex.Neighbors[5];
+                        newHex.transform.position += new Vector3(1.72f, 0, 0);
+                        newHex.Neighbors[3] = parentHex;
+                        newHex.Neighbors[2] = parentHex.Neighbors[1];
+                        newHex.Neighbors[4] = parentHex.Neighbors[5];
                         if (parentHex.Neighbors[1] != null) {
-                            parentHex.Neighbors[1].Neighbors[5] = tmp;
+                            parentHex.Neighbors[1].Neighbors[5] = newHex;
                         }
                         if (parentHex.Neighbors[5] != null) {
-                            parentHex.Neighbors[5].Neighbors[1] = tmp;
+                            parentHex.Neighbors[5].Neighbors[1] = newHex;
                         }
                         break;
                     case 1:
-                        tmp.transform.position += new Vector3(0.86f, 0, -1.5f);
-                        tmp.Neighbors[4] = parentHex;
-                        tmp.Neighbors[5] = parentHex.Neighbors[0];
-                        tmp.Neighbors[3] = parentHex.Neighbors[2];
+                        newHex.transform.position += new Vector3(0.86f, 0, -1.5f);
+                        newHex.Neighbors[4] = parentHex;
+                        newHex.Neighbors[5] = parentHex.Neighbors[0];
+                        newHex.Neighbors[3] = parentHex.Neighbors[2];
                         if (parentHex.Neighbors[0] != null) {
-                            parentHex.Neighbors[0].Neighbors[2] = tmp;
+                            parentHex.Neighbors[0].Neighbors[2] = newHex;
                         }
                         if (parentHex.Neighbors[2] != null) {
-                            parentHex.Neighbors[2].Neighbors[0] = tmp;
+                            parentHex.Neighbors[2].Neighbors[0] = newHex;
                         }
                         break;
                     case 2:
-                        tmp.transform.position += new Vector3(-0.86f, 0, -1.5f);
-                        tmp.Neighbors[5] = parentHex;
-                        tmp.Neighbors[0] = parentHex.Neighbors[1];
-                        tmp.Neighbors[4] = parentHex.Neighbors[3];
+                        newHex.transform.position += new Vector3(-0.86f, 0, -1.5f);
+                        newHex.Neighbors[5] = parentHex;
+                        newHex.Neighbors[0] = parentHex.Neighbors[1];
+                        newHex.Neighbors[4] = parentHex.Neighbors[3];
                         if (parentHex.Neighbors[1] != null) {
-                            parentHex.Neighbors[1].Neighbors[3] = tmp;
+                            parentHex.Neighbors[1].Neighbors[3] = newHex;
                         }
                         if (parentHex.Neighbors[3] != null) {
-                            parentHex.Neighbors[3].Neighbors[1] = tmp;
+                            parentHex.Neighbors[3].Neighbors[1] = newHex;
                         }
                         break;
                     case 3:
-                        tmp.transform.position += new Vector3(-1.72f, 0, 0);
-                        tmp.Neighbors[0] = parentHex;
-                        tmp.Neighbors[1] = parentHex.Neighbors[2];
-                        tmp.Neighbors[5] = parentHex.Neighbors[4];
+                        newHex.transform.position += new Vector3(-1.72f, 0, 0);
+                        newHex.Neighbors[0] = parentHex;
+                        newHex.Neighbors[1] = parentHex.Neighbors[2];
+                        newHex.Neighbors[5] = parentHex.Neighbors[4];
                         if (parentHex.Neighbors[2] != null) {
-                            parentHex.Neighbors[2].Neighbors[4] = tmp;
+                            parentHex.Neighbors[2].Neighbors[4] = newHex;
                         }
                         if (parentHex.Neighbors[4] != null) {
-                            parentHex.Neighbors[4].Neighbors[2] = tmp;
+                            parentHex.Neighbors[4].Neighbors[2] = newHex;
                         }
                         break;
                     case 4:
-                        tmp.transform.position += new Vector3(-0.86f, 0, 1.5f);
-                        tmp.Neighbors[1] = parentHex;
-                        tmp.Neighbors[2] = parentHex.Neighbors[3];
-                        tmp.Neighbors[0] = parentHex.Neighbors[5];
+                        newHex.transform.position += new Vector3(-0.86f, 0, 1.5f);
+                        newHex.Neighbors[1] = parentHex;
+                        newHex.Neighbors[2] = parentHex.Neighbors[3];
+                        newHex.Neighbors[0] = parentHex.Neighbors[5];
                         if (parentHex.Neighbors[3] != null) {
-                            parentHex.Neighbors[3].Neighbors[5] = tmp;
+                            parentHex.Neighbors[3].Neighbors[5] = newHex;
                         }
                         if (parentHex.Neighbors[5] != null) {
-                            parentHex.Neighbors[5].Neighbors[3] = tmp;
+                            parentHex.Neighbors[5].Neighbors[3] = newHex;
                         }
                         break;
                     case 5:
-                        tmp.transform.position += new Vector3(0.86f, 0, 1.5f);
-                        tmp.Neighbors[2] = parentHex;
-                        tmp.Neighbors[1] = parentHex.Neighbors[0];
-                        tmp.Neighbors[3] = parentHex.Neighbors[4];
+                        newHex.transform.position += new Vector3(0.86f, 0, 1.5f);
+                        newHex.Neighbors[2] = parentHex;
+                        newHex.Neighbors[1] = parentHex.Neighbors[0];
+                        newHex.Neighbors[3] = parentHex.Neighbors[4];
                         if (parentHex.Neighbors[0] != null) {
-                            parentHex.Neighbors[0].Neighbors[4] = tmp;
+                            parentHex.Neighbors[0].Neighbors[4] = newHex;
                         }
                         if (parentHex.Neighbors[4] != null) {
-                            parentHex.Neighbors[4].Neighbors[0] = tmp;
+                            parentHex.Neighbors[4].Neighbors[0] = newHex;
                         }
                         break;
                 }
                 // Border tiles are made trigger-only and lose their mesh, sound and links at once,
                 // so they are never counted as neighbors.
                 if (border) {
-                    tmp.SetBorder();
-                    BorderHexagons.Add(tmp);
+                    newHex.SetBorder();
+                    BorderHexagons.Add(newHex);
                 }
                 else {
-                    Hexagons.Add(tmp);
+                    Hexagons.Add(newHex);
                 }
             }
         }
